@@ -198,15 +198,12 @@ public class EnemyAI : MonoBehaviour
     IEnumerator BloodEffect()
     {
         yield return new WaitForSeconds(0.05f);
-        // The fade rises by 0.1 every 0.05 s, reaching 1 after about ten steps (0.5 s).
+        // The fade rises by 0.1 every 0.05 s, reaching 1 after about ten steps (0.5 s);
+        // no step follows once it is at 1 or above.
         FaderValue += 0.1f;
         if (FaderValue < 1)
         {
             StartCoroutine(BloodEffect());
-        }
-        else
-        {
-            StartCoroutine(BloodEffect()); ;
         }
     }
 
