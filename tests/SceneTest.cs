@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +20,13 @@ public abstract class SceneTest
         {
             Engine.RunFrame(0.05f);
         }
+    }
+
+    /// <summary>Spawns as the level does and returns the new zombie.</summary>
+    protected static ZombieAI Spawn(InstantiatingZambie spawner)
+    {
+        spawner.Instantiating(spawner.player.position, spawner.player.position);
+        return Object.FindObjectsOfType<ZombieAI>().Last();
     }
 
     protected static Transform PathA() => Scene.Path("Path A", new Vector3(0, 0, 12), new Vector3(0, 0, 8), new Vector3(0, 0, 4));
