@@ -27,8 +27,7 @@ var spawner = Scene.Spawner(player,
 AudioListener.pause = true;
 Run(0.05f, null);
 Console.WriteLine($"  AudioListener.pause after the spawner's Start: {AudioListener.pause}");
-spawner.Instantiating(player.transform.position, player.transform.position);
-var walker = Object.FindObjectsOfType<ZombieAI>().Single();
+var walker = Scene.Spawn(spawner);
 Console.WriteLine($"  spawned at {walker.transform.position} on {walker.waypoints.gameObject.name}, player {walker.player.gameObject.name}, active {walker.gameObject.activeSelf}");
 
 Console.WriteLine("3 and 5. The zombie walks its path, is shot on the way, attacks at the end, and dies");
@@ -46,8 +45,7 @@ Run(4.5f, () => Walker(walker) + ", " + kills());
 
 Console.WriteLine("4. Car round: the zombie chases the player");
 spawner.isCarRound = true;
-spawner.Instantiating(player.transform.position, player.transform.position);
-var chaser = Object.FindObjectsOfType<ZombieAI>().Single();
+var chaser = Scene.Spawn(spawner);
 var agent = chaser.GetComponent<NavMeshAgent>();
 Run(8, () => $"to {agent.destination}, speed {agent.speed}, acceleration {agent.acceleration}, Attack_1 fired {chaser.GetComponent<Animator>().triggers.Contains("Attack_1")}, "
     + $"attack sounds {chaser.GetComponent<AudioSource>().played.Count(c => c == Scene.Attack)}", chaser.transform);
@@ -102,16 +100,15 @@ Console.WriteLine($"  after: MissionAccomplished {stats.MissionAccomplished}");
 static void Run(float seconds, Func<string> status, Transform where = null)
 {
     string last = null;
-    for (float end = Time.time + seconds - 0.01f; Time.time < end;)
+    Scene.Run(seconds, () =>
     {
-        Engine.RunFrame(0.05f);
         var now = status?.Invoke();
         if (now != last)
         {
             Console.WriteLine($"  t={Time.time:0.00} {now}" + (where == null ? "" : $", at {where.position}"));
         }
         last = now;
-    }
+    });
 }
 
 static string Walker(ZombieAI zombie)

@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Builds the level in code, as the editor's scene would: the player, the zombie spawner with its
@@ -70,6 +73,23 @@ public static class Scene
         spawner.player = player.transform;
         spawner.playerForCarRound = player;
         return spawner;
+    }
+
+    /// <summary>Spawns as the level does and returns the new zombie.</summary>
+    public static ZombieAI Spawn(InstantiatingZambie spawner)
+    {
+        spawner.Instantiating(spawner.player.position, spawner.player.position);
+        return Object.FindObjectsOfType<ZombieAI>().Last();
+    }
+
+    /// <summary>Does the engine's part: runs frames of 0.05 s for the given time, calling eachFrame after each.</summary>
+    public static void Run(float seconds, Action eachFrame = null)
+    {
+        for (float end = Time.time + seconds - 0.01f; Time.time < end;)
+        {
+            Engine.RunFrame(0.05f);
+            eachFrame?.Invoke();
+        }
     }
 
     /// <summary>

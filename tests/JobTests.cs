@@ -23,14 +23,14 @@ public class JobTests : SceneTest
         var player = Scene.Player(1);
         var spawner = Scene.Spawner(player, PathA());
         AudioListener.pause = true;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.False(AudioListener.pause);
 
-        var zombie = Spawn(spawner);
+        var zombie = Scene.Spawn(spawner);
         Assert.NotSame(spawner.Zombie[0].GetComponent<ZombieAI>(), zombie);
         Assert.Equal(new Vector3(0, 0, 12), zombie.transform.position);
         Assert.Same(player.transform, zombie.player);
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal(3, zombie.points.Length);
         Assert.Equal(new Vector3(0, 0, 8), zombie.GetComponent<NavMeshAgent>().destination);
     }
@@ -38,11 +38,11 @@ public class JobTests : SceneTest
     [Fact]
     public void ZombieWalksItsPathThenTurnsAndAttacks()
     {
-        var zombie = Spawn(Scene.Spawner(Scene.Player(1), PathA()));
-        Frames(3);
+        var zombie = Scene.Spawn(Scene.Spawner(Scene.Player(1), PathA()));
+        Scene.Run(3);
         Assert.Equal(ZombieAI.EnemyState.WALK, zombie.enemyState);
         Assert.Equal(new Vector3(0, 0, 4), zombie.agent.destination);
-        Frames(3);
+        Scene.Run(3);
         Assert.Equal(ZombieAI.EnemyState.ATTACK, zombie.enemyState);
         Assert.Equal(1, zombie.agent.stoppingDistance);
         Assert.InRange(zombie.transform.position.z, 4.9f, 5f);
@@ -55,11 +55,11 @@ public class JobTests : SceneTest
     {
         var spawner = Scene.Spawner(Scene.Player(1), PathA());
         spawner.isCarRound = true;
-        var zombie = Spawn(spawner);
-        Frames(0.05f);
+        var zombie = Scene.Spawn(spawner);
+        Scene.Run(0.05f);
         Assert.Equal((6f, 50f), (zombie.agent.speed, zombie.agent.acceleration));
         Assert.Equal(spawner.player.position, zombie.agent.destination);
-        Frames(7);
+        Scene.Run(7);
         Assert.Contains("Attack_1", zombie.GetComponent<Animator>().triggers);
         Assert.Equal(2, zombie.GetComponent<AudioSource>().played.Count(clip => clip == Scene.Attack));
     }
@@ -68,24 +68,24 @@ public class JobTests : SceneTest
     public void ZombieIsShotThenDies()
     {
         var player = Scene.Player(1);
-        var zombie = Spawn(Scene.Spawner(player, PathA()));
-        Frames(1);
+        var zombie = Scene.Spawn(Scene.Spawner(player, PathA()));
+        Scene.Run(1);
         zombie.HitBody(30);
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal((70, 0f, false), (zombie.health, zombie.agent.speed, zombie.leftHand.activeSelf || zombie.righHand.activeSelf));
         Assert.Equal(ZombieAI.EnemyState.WALK, zombie.enemyState);
-        Frames(1.1f);
+        Scene.Run(1.1f);
         Assert.Equal((2f, true), (zombie.agent.speed, zombie.leftHand.activeSelf && zombie.righHand.activeSelf));
 
         zombie.HitHead();
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.False(zombie.agent.enabled || zombie.GetComponent<Collider>().enabled || zombie.transform.GetChild(2).gameObject.activeSelf);
         Assert.Equal(new[] { Scene.GetHit, Scene.Die }, zombie.GetComponent<AudioSource>().played);
         Assert.Equal("Dead_1_Falling_front", zombie.GetComponent<Animator>().triggers.Last());
         Assert.Equal(1, player.GetComponent<MSPFps>().MSPControl.totalZombieKill);
-        Frames(3.9f);
+        Scene.Run(3.9f);
         Assert.Contains(zombie, Object.FindObjectsOfType<ZombieAI>());
-        Frames(0.1f);
+        Scene.Run(0.1f);
         Assert.Empty(Object.FindObjectsOfType<ZombieAI>());
     }
 
@@ -95,17 +95,17 @@ public class JobTests : SceneTest
         var stats = Scene.Player(1).GetComponent<MSPFps>();
         var enemy = Scene.Enemy<EnemyAI>(stats.gameObject, new Vector3(-8, 0, 0), new Vector3(-2, 0, 0), 20);
         var played = enemy.transform.Find("Zombie").GetComponent<Animation>().played;
-        Frames(3.5f);
+        Scene.Run(3.5f);
         Assert.Equal(enemy.target.position, enemy.transform.position);
         while (stats.MSPControl.PlayerHealth == 0)
         {
-            Frames(0.05f);
+            Scene.Run(0.05f);
         }
         Assert.Contains("Walk_4", played);
         Assert.Equal("Attack_1", played.Last());
         Assert.Equal(2.78f, stats.MSPControl.PlayerHealth);
         Assert.Equal(Scene.Attack, enemy.GetComponent<AudioSource>().played.Single());
-        Frames(1);
+        Scene.Run(1);
         Assert.InRange(enemy.blood.color.a, 0.99f, 1.01f);
     }
 
@@ -115,21 +115,21 @@ public class JobTests : SceneTest
         var stats = Scene.Player(1).GetComponent<MSPFps>();
         var enemy = Scene.Enemy<EnemyAI>(stats.gameObject, new Vector3(-8, 0, 0), new Vector3(-2, 0, 0), 20);
         var animation = enemy.transform.Find("Zombie").GetComponent<Animation>();
-        Frames(1);
+        Scene.Run(1);
         enemy.zombieState = EnemyAI.ZombieState.Hit;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal(("Getting_shot_1", 10), (animation.playing, enemy.health));
-        Frames(0.6f);
+        Scene.Run(0.6f);
         Assert.Equal(EnemyAI.ZombieState.Walk, enemy.zombieState);
 
         enemy.zombieState = EnemyAI.ZombieState.Die;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal("Dead_1_Falling_front", animation.playing);
         Assert.Equal(new[] { Scene.GetHit, Scene.Die }, enemy.GetComponent<AudioSource>().played);
         Assert.False(enemy.GetComponent<Collider>().enabled || enemy.GetComponent<Rigidbody>().detectCollisions);
         Assert.Equal((1, 0), (stats.MSPControl.totalZombieKill, stats.MSPControl.ZombieHeadShoots));
         Assert.False(stats.MissionAccomplished);
-        Frames(5);
+        Scene.Run(5);
         Assert.Empty(Object.FindObjectsOfType<EnemyAI>());
         Assert.True(stats.MissionAccomplished);
     }
@@ -142,16 +142,16 @@ public class JobTests : SceneTest
         var assigned = Scene.Enemy<EnemyAI1>(stats.gameObject, new Vector3(8, 0, 0), new Vector3(2, 0, 0), 20);
         assigned.isNewZombie = true;
         assigned.Zombie = Scene.Child("New zombie", assigned.transform, assigned.transform.position).AddComponent<Animator>().transform;
-        Frames(1);
+        Scene.Run(1);
         Assert.Equal("Walk_4", found.transform.Find("Zombie").GetComponent<Animator>().triggers.Distinct().Single());
         Assert.Empty(assigned.transform.Find("Zombie").GetComponent<Animator>().triggers);
         Assert.Equal("Walk_4", assigned.Zombie.GetComponent<Animator>().triggers.Distinct().Single());
 
         found.zombieState = EnemyAI1.ZombieState.HitHead;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal("Dead_1_Falling_front", found.Zombie.GetComponent<Animator>().triggers.Last());
         Assert.Equal((1, 1), (stats.MSPControl.totalZombieKill, stats.MSPControl.ZombieHeadShoots));
-        Frames(5);
+        Scene.Run(5);
         Assert.Single(Object.FindObjectsOfType<EnemyAI1>());
     }
 
@@ -162,9 +162,9 @@ public class JobTests : SceneTest
         move.transform.position = new Vector3(4, 0, 4);
         move.speed = 1;
         move.player = Scene.Player(1).transform;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.Equal(new Vector3(4, 0, 4.05f), move.transform.position);
-        Frames(1);
+        Scene.Run(1);
         Assert.InRange(Vector3.Distance(move.transform.position, move.player.position), 4.68f, 4.70f);
     }
 
@@ -175,10 +175,10 @@ public class JobTests : SceneTest
         var missionComplete = new GameObject("Mission complete");
         missionComplete.SetActive(false);
         missionComplete.AddComponent<MissionComplete>().MissionCompleteS = player.GetComponent<PlayerPosiToGenerateZombie>();
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.False(player.GetComponent<MSPFps>().MissionAccomplished);
         missionComplete.SetActive(true);
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.True(player.GetComponent<MSPFps>().MissionAccomplished);
     }
 }

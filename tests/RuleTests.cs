@@ -10,12 +10,12 @@ public class RuleTests : SceneTest
     {
         var stats = Scene.Player(1).GetComponent<MSPFps>();
         var enemy = Scene.Enemy<EnemyAI>(stats.gameObject, new Vector3(-8, 0, 0), new Vector3(-2, 0, 0), 20);
-        Frames(0.05f);
+        Scene.Run(0.05f);
         for (int hit = 1; hit <= 3; hit++)
         {
             Assert.Equal(0, stats.MSPControl.totalZombieKill);
             enemy.zombieState = EnemyAI.ZombieState.Hit;
-            Frames(1);
+            Scene.Run(1);
         }
         Assert.Equal(EnemyAI.ZombieState.Die, enemy.zombieState);
         Assert.Equal(1, stats.MSPControl.totalZombieKill);
@@ -28,16 +28,16 @@ public class RuleTests : SceneTest
         var car = Scene.Player(3);
         var spawner = Scene.Spawner(player, PathA());
         spawner.playerForCarRound = car;
-        var zombie = Spawn(spawner);
-        var attacker = Spawn(spawner);
+        var zombie = Scene.Spawn(spawner);
+        var attacker = Scene.Spawn(spawner);
         attacker.isZombieAttackRound = true;
         spawner.isCarRound = true;
-        var chaser = Spawn(spawner);
-        Frames(1);
+        var chaser = Scene.Spawn(spawner);
+        Scene.Run(1);
         foreach (var shot in new[] { zombie, attacker, chaser, zombie })
         {
             shot.HitHead();
-            Frames(1);
+            Scene.Run(1);
         }
         Assert.Equal(1, player.GetComponent<MSPFps>().MSPControl.totalZombieKill);
         Assert.Equal(1, car.GetComponent<MSPFps>().MSPControl.totalZombieKill);
@@ -52,15 +52,15 @@ public class RuleTests : SceneTest
         var round = player.GetComponent<PlayerPosiToGenerateZombie>();
         var first = Scene.Enemy<EnemyAI>(player, new Vector3(-8, 0, 0), new Vector3(-2, 0, 0), 20);
         var last = Scene.Enemy<EnemyAI>(player, new Vector3(8, 0, 0), new Vector3(2, 0, 0), 20);
-        Frames(0.05f);
+        Scene.Run(0.05f);
         first.zombieState = EnemyAI.ZombieState.Die;
-        Frames(5.1f);
+        Scene.Run(5.1f);
         Assert.False(round.ZombiesEnd || stats.MissionAccomplished);
         last.zombieState = EnemyAI.ZombieState.Die;
-        Frames(0.05f);
+        Scene.Run(0.05f);
         Assert.True(round.ZombiesEnd);
         Assert.False(stats.MissionAccomplished);
-        Frames(5.1f);
+        Scene.Run(5.1f);
         Assert.True(stats.MissionAccomplished);
     }
 
@@ -72,7 +72,7 @@ public class RuleTests : SceneTest
         zombie.waypoints = Scene.Path("Empty path");
         zombie.player = spawner.player;
         zombie.gameObject.SetActive(true);
-        Frames(2);
+        Scene.Run(2);
         Assert.Equal(new Vector3(3, 0, 3), zombie.transform.position);
         Assert.Equal(ZombieAI.EnemyState.WALK, zombie.enemyState);
     }
