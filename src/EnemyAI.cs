@@ -75,13 +75,15 @@ public class EnemyAI : MonoBehaviour
             }
             else if (zombieState == ZombieState.Hit)
             {
-                StopCoroutine(AttackMode());
+                StopCoroutine("AttackMode");
+                StopCoroutine("Damage");
                 Zombie.GetComponent<Animation>().Stop();
                 Zombie.GetComponent<Animation>().Play("Getting_shot_1");
                 GetComponent<AudioSource>().PlayOneShot(ZombieSounds[0]);
-                // Damage decides the follow-up state after 0.5 s. Setting empty meanwhile keeps
-                // this block from rerunning each frame.
-                StartCoroutine(Damage());
+                // Damage decides the follow-up state after 0.5 s; the running cycle and an earlier
+                // hit's Damage were stopped above, so only one attack cycle follows. Setting empty
+                // meanwhile keeps this block from rerunning each frame.
+                StartCoroutine("Damage");
                 zombieState = ZombieState.empty;
             }
             else if (zombieState == ZombieState.HitHead)
@@ -100,7 +102,7 @@ public class EnemyAI : MonoBehaviour
             else if (zombieState == ZombieState.Attack)
             {
                 // AttackMode sets Attack again after 3 s, so each cycle starts only one coroutine.
-                StartCoroutine(AttackMode());
+                StartCoroutine("AttackMode");
                 zombieState = ZombieState.empty;
             }
             else if (zombieState == ZombieState.Die)

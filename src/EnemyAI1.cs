@@ -79,13 +79,15 @@ public class EnemyAI1 : MonoBehaviour
             }
             else if (zombieState == ZombieState.Hit)
             {
-                StopCoroutine(AttackMode());
+                StopCoroutine("AttackMode");
+                StopCoroutine("Damage");
                 Zombie.GetComponent<Animator>().SetTrigger("Getting_shot_1");
 
                 GetComponent<AudioSource>().PlayOneShot(ZombieSounds[0]);
-                // Damage chooses the next state after 0.5 s. Setting empty stops this block from
-                // repeating each frame.
-                StartCoroutine(Damage());
+                // Damage chooses the next state after 0.5 s; the running cycle and an earlier hit's
+                // Damage were stopped above, so only one attack cycle follows. Setting empty stops
+                // this block from repeating each frame.
+                StartCoroutine("Damage");
                 zombieState = ZombieState.empty;
             }
             else if (zombieState == ZombieState.HitHead)
@@ -101,7 +103,7 @@ public class EnemyAI1 : MonoBehaviour
             }
             else if (zombieState == ZombieState.Attack)
             {
-                StartCoroutine(AttackMode());
+                StartCoroutine("AttackMode");
                 zombieState = ZombieState.empty;
             }
             else if (zombieState == ZombieState.Die)

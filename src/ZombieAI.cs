@@ -71,8 +71,8 @@ public class ZombieAI : MonoBehaviour
             agent.speed = followSpeed;
             agent.acceleration = 50f;
         }
-        GotoNextPoint();
         animator = GetComponent<Animator>();
+        GotoNextPoint();
         startSpeed = agent.speed;
     }
 

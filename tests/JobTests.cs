@@ -62,6 +62,12 @@ public class JobTests : SceneTest
         Scene.Run(7);
         Assert.Contains("Attack_1", zombie.GetComponent<Animator>().triggers);
         Assert.Equal(2, zombie.GetComponent<AudioSource>().played.Count(clip => clip == Scene.Attack));
+
+        // One spawned within reach attacks from its first frame.
+        spawner.waypoints = new[] { Scene.Path("Near", new Vector3(0, 0, 1)) };
+        var near = Scene.Spawn(spawner);
+        Scene.Run(0.05f);
+        Assert.Equal("Attack_1", near.GetComponent<Animator>().triggers.First());
     }
 
     [Fact]
@@ -107,6 +113,8 @@ public class JobTests : SceneTest
         Assert.Equal(Scene.Attack, enemy.GetComponent<AudioSource>().played.Single());
         Scene.Run(1);
         Assert.InRange(enemy.blood.color.a, 0.99f, 1.01f);
+
+        Assert.Equal(10, CyclesAfterTwoShots(() => enemy.zombieState = EnemyAI.ZombieState.Hit, played));
     }
 
     [Fact]
@@ -153,6 +161,11 @@ public class JobTests : SceneTest
         Assert.Equal((1, 1), (stats.MSPControl.totalZombieKill, stats.MSPControl.ZombieHeadShoots));
         Scene.Run(5);
         Assert.Single(Object.FindObjectsOfType<EnemyAI1>());
+
+        var triggers = assigned.Zombie.GetComponent<Animator>().triggers;
+        Assert.Equal(10, CyclesAfterTwoShots(() => assigned.zombieState = EnemyAI1.ZombieState.Hit, triggers));
+        // The blood fade stops once it reaches 1; each later attack adds a single 0.1 step.
+        Assert.InRange(assigned.blood.color.a, 1f, 2f);
     }
 
     [Fact]

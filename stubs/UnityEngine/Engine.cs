@@ -99,7 +99,11 @@ namespace UnityEngine
 
         /// <summary>Runs the routine to its first yield at once; the frame loop resumes it.</summary>
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(new Engine.Routine { owner = this, body = routine });
+        public void StartCoroutine(string methodName) =>
+            Engine.Resume(new Engine.Routine { owner = this, name = methodName, body = (IEnumerator)Engine.Call(this, methodName) });
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
+        /// <summary>Stops this behaviour's coroutines that were started by the method's name.</summary>
+        public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
         public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
         public static void print(object message) => Console.WriteLine(message);
@@ -114,7 +118,7 @@ namespace UnityEngine
     /// <summary>The engine's part: runs frames of the scene that the scripts build.</summary>
     public static class Engine
     {
-        internal class Routine { public MonoBehaviour owner; public IEnumerator body; public float resumeAt; }
+        internal class Routine { public MonoBehaviour owner; public string name; public IEnumerator body; public float resumeAt; }
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
@@ -171,7 +175,7 @@ namespace UnityEngine
         static IEnumerable<GameObject> Tree(GameObject root) =>
             root.transform.children.SelectMany(c => Tree(c.gameObject)).Append(root);
 
-        static void Call(MonoBehaviour behaviour, string method) =>
+        internal static object Call(MonoBehaviour behaviour, string method) =>
             behaviour.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.Invoke(behaviour, null);
     }
 
