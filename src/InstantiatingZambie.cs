@@ -22,16 +22,16 @@ public class InstantiatingZambie : MonoBehaviour {
     {
         // A random path is chosen. The zombie spawns at that path's first child and uses the path
         // as its waypoints.
-        Transform pointIndex = waypoints[Random.Range(0, waypoints.Length)];
-        Transform Gg = (Transform)Instantiate(Zombie[Random.Range(0, Zombie.Length)], pointIndex.GetChild(0).position, Quaternion.identity);
-        Gg.GetComponent<ZombieAI>().player = player;
-        Gg.GetComponent<ZombieAI>().waypoints = pointIndex;
+        Transform path = waypoints[Random.Range(0, waypoints.Length)];
+        Transform zombie = Instantiate(Zombie[Random.Range(0, Zombie.Length)], path.GetChild(0).position, Quaternion.identity);
+        zombie.GetComponent<ZombieAI>().player = player;
+        zombie.GetComponent<ZombieAI>().waypoints = path;
         // Car-round data is set before SetActive so the zombie's Start sees it.
         if(isCarRound == true)
         {
-            Gg.GetComponent<ZombieAI>().isCarRound = true;
-            Gg.GetComponent<ZombieAI>().playerForCarRound = playerForCarRound;
+            zombie.GetComponent<ZombieAI>().isCarRound = true;
+            zombie.GetComponent<ZombieAI>().playerForCarRound = playerForCarRound;
         }
-        Gg.gameObject.SetActive(true);
+        zombie.gameObject.SetActive(true);
     }
 }
