@@ -238,7 +238,7 @@ public class ZombieAI : MonoBehaviour
                         AttackDelay = true;
                         // AttackDelay limits the attack sound to once per 3 s while the attack
                         // trigger keeps firing.
-                        StartCoroutine(attachDelayfun());
+                        StartCoroutine(ResetAttackDelay());
                     }
                 }
             }
@@ -261,7 +261,7 @@ public class ZombieAI : MonoBehaviour
                     {
                         GetComponent<AudioSource>().PlayOneShot(AttackSound, 1f);
                         AttackDelay = true;
-                        StartCoroutine(attachDelayfun());
+                        StartCoroutine(ResetAttackDelay());
                     }
                 }
             }
@@ -269,7 +269,7 @@ public class ZombieAI : MonoBehaviour
         }
     }
 
-    IEnumerator attachDelayfun()
+    IEnumerator ResetAttackDelay()
     {
         yield return new WaitForSeconds(3f);
         AttackDelay = false;
