@@ -22,7 +22,7 @@ public class EnemyAI : MonoBehaviour
     public Transform Player;
 
     MSPFps mSPFps;
-    PlayerPosiToGenerateZombie pptgz;
+    PlayerPosiToGenerateZombie playerPosiToGenerateZombie;
 
     public AudioClip[] ZombieSounds;
     public SpriteRenderer blood;
@@ -52,7 +52,7 @@ public class EnemyAI : MonoBehaviour
         Zombie = transform.Find("Zombie");
         zombieState = ZombieState.Walk;
         mSPFps = Player.GetComponent<MSPFps>();
-        pptgz = Player.GetComponent<PlayerPosiToGenerateZombie>();
+        playerPosiToGenerateZombie = Player.GetComponent<PlayerPosiToGenerateZombie>();
     }
 
     void Update()
@@ -126,7 +126,7 @@ public class EnemyAI : MonoBehaviour
         yield return new WaitForSeconds(5f);
         // Destroy takes effect at the end of the frame, so the mission check below still runs.
         Destroy(gameObject);
-        if (pptgz.ZombiesEnd)
+        if (playerPosiToGenerateZombie.ZombiesEnd)
         {
             mSPFps.MissionAccomplished = true;
         }

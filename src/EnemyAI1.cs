@@ -21,7 +21,7 @@ public class EnemyAI1 : MonoBehaviour
     public Transform Player;
 
     MSPFps mSPFps;
-    PlayerPosiToGenerateZombie pptgz;
+    PlayerPosiToGenerateZombie playerPosiToGenerateZombie;
 
     public AudioClip[] ZombieSounds;
     public SpriteRenderer blood;
@@ -57,7 +57,7 @@ public class EnemyAI1 : MonoBehaviour
         }
         zombieState = ZombieState.Walk;
         mSPFps = Player.GetComponent<MSPFps>();
-        pptgz = Player.GetComponent<PlayerPosiToGenerateZombie>();
+        playerPosiToGenerateZombie = Player.GetComponent<PlayerPosiToGenerateZombie>();
     }
 
     void Update()
@@ -125,7 +125,7 @@ public class EnemyAI1 : MonoBehaviour
         mSPFps.MSPControl.totalZombieKill++;
         yield return new WaitForSeconds(5f);
         Destroy(gameObject);
-        if (pptgz.ZombiesEnd)
+        if (playerPosiToGenerateZombie.ZombiesEnd)
         {
             mSPFps.MissionAccomplished = true;
         }
