@@ -12,7 +12,7 @@ var stats = player.GetComponent<MSPFps>();
 var kills = () => $"kills {stats.MSPControl.totalZombieKill}, headshots {stats.MSPControl.ZombieHeadShoots}, "
     + $"PlayerHealth {stats.MSPControl.PlayerHealth:0.##}, MissionAccomplished {stats.MissionAccomplished}";
 
-Console.WriteLine("1. Progress");
+Console.WriteLine("Progress");
 var achievements = player.GetComponent<Achievements>();
 achievements.AddCashAndXp(100, 40);
 achievements.AddCashAndXp(50, 10);
@@ -20,7 +20,7 @@ achievements.SubtractCash(30);
 achievements.AddRank(1);
 Console.WriteLine($"  cash {PlayerPrefs.GetFloat("cash")}, xp {PlayerPrefs.GetFloat("xp")}, rank {PlayerPrefs.GetFloat("rank")}");
 
-Console.WriteLine("2. Spawn a zombie");
+Console.WriteLine("Spawn a zombie");
 var spawner = Scene.Spawner(player,
     Scene.Path("Path A", new Vector3(0, 0, 12), new Vector3(0, 0, 8), new Vector3(0, 0, 4)),
     Scene.Path("Path B", new Vector3(12, 0, 0), new Vector3(8, 0, 0), new Vector3(4, 0, 0)));
@@ -30,7 +30,7 @@ Console.WriteLine($"  AudioListener.pause after the spawner's Start: {AudioListe
 var walker = Scene.Spawn(spawner);
 Console.WriteLine($"  spawned at {walker.transform.position} on {walker.waypoints.gameObject.name}, player {walker.player.gameObject.name}, active {walker.gameObject.activeSelf}");
 
-Console.WriteLine("3 and 5. The zombie walks its path, is shot on the way, attacks at the end, and dies");
+Console.WriteLine("The zombie walks its path, is shot on the way, attacks at the end, and dies");
 Run(1, () => Walker(walker), walker.transform);
 walker.HitBody(30);
 Console.WriteLine("  HitBody(30)");
@@ -43,7 +43,7 @@ walker.HitHead();
 Console.WriteLine("  HitHead()");
 Run(4.5f, () => Walker(walker) + ", " + kills());
 
-Console.WriteLine("4. Car round: the zombie chases the player");
+Console.WriteLine("Car round: the zombie chases the player");
 spawner.isCarRound = true;
 var chaser = Scene.Spawn(spawner);
 var agent = chaser.GetComponent<NavMeshAgent>();
@@ -53,7 +53,7 @@ chaser.HitHead();
 Console.WriteLine("  HitHead()");
 Run(4.5f, () => Walker(chaser) + ", " + kills());
 
-Console.WriteLine("6 and 7. EnemyAI walks to its target, attacks, is shot three times and dies");
+Console.WriteLine("EnemyAI walks to its target, attacks, is shot three times and dies");
 var enemy = Scene.Enemy<EnemyAI>(player, new Vector3(-8, 0, 0), new Vector3(-2, 0, 0), 20);
 var animation = enemy.transform.Find("Zombie").GetComponent<Animation>();
 Run(20, () => $"{enemy.zombieState}, {animation.playing}, health {enemy.health}, PlayerHealth {stats.MSPControl.PlayerHealth:0.##}");
@@ -66,7 +66,7 @@ for (int shot = 1; shot <= 3; shot++)
 }
 Run(5, () => $"alive {Object.FindObjectsOfType<EnemyAI>().Length}, " + kills());
 
-Console.WriteLine("8. EnemyAI1 does the same with Animator triggers, and dies of a headshot");
+Console.WriteLine("EnemyAI1 does the same with Animator triggers, and dies of a headshot");
 var enemy1 = Scene.Enemy<EnemyAI1>(player, new Vector3(0, 0, -8), new Vector3(0, 0, -2), 20);
 var animator = enemy1.transform.Find("Zombie").GetComponent<Animator>();
 Run(8, () => $"{enemy1.zombieState}, {animator.triggers.Last()}, PlayerHealth {stats.MSPControl.PlayerHealth:0.##}");
@@ -74,7 +74,7 @@ enemy1.zombieState = EnemyAI1.ZombieState.HitHead;
 Console.WriteLine("  headshot");
 Run(5.5f, () => $"{enemy1.zombieState}, {animator.triggers.Last()}, alive {Object.FindObjectsOfType<EnemyAI1>().Length}, " + kills());
 
-Console.WriteLine("9. Move: forward at its speed, then turn toward the player");
+Console.WriteLine("Move: forward at its speed, then turn toward the player");
 var move = new GameObject("Mover").AddComponent<Move>();
 move.transform.position = new Vector3(4, 0, 4);
 move.speed = 1;
@@ -85,7 +85,7 @@ for (int second = 0; second < 4; second++)
     Console.WriteLine($"  t={Time.time:0.00} at {move.transform.position}, facing {move.transform.forward}");
 }
 
-Console.WriteLine("10. MissionComplete: a new round starts, then its object becomes active");
+Console.WriteLine("MissionComplete: a new round starts, then its object becomes active");
 stats.MissionAccomplished = false;
 var missionComplete = new GameObject("Mission complete");
 missionComplete.SetActive(false);

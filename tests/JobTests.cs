@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of shared/JOBS.md, on the scene as the example builds it.</summary>
+/// <summary>One test for each job that the scripts do, on the scene as the example builds it.</summary>
 public class JobTests : SceneTest
 {
     [Fact]
